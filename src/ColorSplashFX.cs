@@ -18,10 +18,11 @@ public class ColorSplashFX : MonoBehaviour{
 		ParticleSystem.MainModule mm = ps.main;
 		mm.startColor = splashColor;
 		ps.Play();
+		StartCoroutine(AutoReturn());
     }
 
 	/// <summary>
-	/// Waits until all particles finish, then returns to the pool; nothing shown starts it.
+	/// Waits until all particles finish, then returns to the pool; Init starts it.
 	/// </summary>
 	IEnumerator AutoReturn()
 	{

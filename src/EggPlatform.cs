@@ -109,7 +109,7 @@ public class EggPlatform : MonoBehaviour, IResetToDefaults
             case HatchStatus.Failed:
                 HatchFailedReason reason = GameManager.Instance.hatchFailReason;
                 // Not enough only cracks the egg in place; any other failure shatters it.
-                if (reason == HatchFailedReason.notenough)
+                if (reason == HatchFailedReason.NotEnoughForce)
                 {
                     normalMR.enabled = false;
                     crackedMR.enabled = true;

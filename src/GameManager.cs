@@ -481,10 +481,10 @@ public class GameManager : VELTEREL_WB_Singleton<GameManager>, IInitCallBack {
 
     public void ChangeEnvColor()
     {
-		// Levels are 1-based, and the modulus is EnvColors.Count - 1, so with six entries it is 5.
-		// Level 1 gives index 0, level 6 gives 0 again, and level 7 gives 1. This needs a player
-		// level of at least 1 and at least two entries.
-		int currentLevelIndex = (VELTEREL_WB_Singleton<GameDataManager>.Instance.GetPlayerLevel() - 1) % (EnvColors.Count - 1);        	
+		// Levels are 1-based, and the modulus is EnvColors.Count, so with six entries it is 6.
+		// Level 1 gives index 0, level 6 gives 5, and level 7 gives 0 again. This needs a player
+		// level of at least 1 and at least one entry.
+		int currentLevelIndex = (VELTEREL_WB_Singleton<GameDataManager>.Instance.GetPlayerLevel() - 1) % EnvColors.Count;        	
 
         EnvironmentColor currentEnvobj = EnvColors[currentLevelIndex];
         CurrentEnvColor = currentEnvobj;
@@ -682,6 +682,22 @@ public class GameManager : VELTEREL_WB_Singleton<GameManager>, IInitCallBack {
     }
 
     void ProcessOfflineGems() {
+        GameUpgradesData upgradeData = VELTEREL_WB_Singleton<GameDataManager>.Instance.GetGameUpgradesData();
+        // A default stamp means none is pending (first start, or already given), so nothing is earned.
+        if(upgradeData.LastOfflineStamp == default(System.DateTime))
+            return;
+
+        // Seconds away, at most MaxOfflineGemsTime, at the current hourly rate.
+        double secondsAway = System.Math.Min((System.DateTime.Now.ToUniversalTime() - upgradeData.LastOfflineStamp).TotalSeconds, MaxOfflineGemsTime);
+        int gems = (int)System.Math.Floor(secondsAway * GetCurrentOfflineGemsPerHour() / 3600);
+
+        // The stamp is used up so these gems are offered once; the next focus loss or quit sets a new one.
+        upgradeData.LastOfflineStamp = default(System.DateTime);
+        VELTEREL_WB_Singleton<GameDataManager>.Instance.SetGameUpgradesData(upgradeData);
+
+        if(gems > 0) {
+            VELTEREL_WB_Singleton<ObjectPool>.Instance.GetItemFromPool(Tags.GameTags.UI, "UI_OfflineGemsRewardMenu").GetComponent<UIOfflineGemsRewardMenu>().Initialize(gems);
+        }
     }
 
     void SetOfflineGemsTimeStamp()

@@ -1,15 +1,11 @@
 using VELTEREL.IAP;
-using VELTEREL_Common;
 using RalraTo;
 using System;
 using Tags;
 using UnityEngine;
-using UnityEngine.Advertisements;
-using UnityEngine.Analytics;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.Internal;
 
 /// <summary>
 /// Game-over panel. Initialize must run each time it is shown, since it resets the record star,

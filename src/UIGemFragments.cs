@@ -14,8 +14,7 @@ public class UIGemFragments : MonoBehaviour
     private Canvas parentCanvas;
 
     /// <summary>
-    /// This is never reset, so a second Initialize on the same instance goes past gems.Length and
-    /// never disables the panel.
+    /// Reset in Initialize, so a reused panel disables itself again once every gem lands.
     /// </summary>
     private int gemTweensCompleted;
 
@@ -39,6 +38,7 @@ public class UIGemFragments : MonoBehaviour
         VELTEREL_WB_Singleton<AudioManager>.Instance.PlayAudioClip("GemExplode", 1, 0.95f);
         VELTEREL_WB_Singleton<AudioManager>.Instance.PlayAudioClip("GemExplode", 1f, 1f);
         VELTEREL_WB_Singleton<AudioManager>.Instance.PlayAudioClip("GemExplode", 1f, 1.1f);
+        gemTweensCompleted = 0;
 
         for (int i = 0; i < gems.Length; i++)
         {

@@ -5,12 +5,12 @@ using UnityEngine.UI;
 using static SpritesManager;
 
 /// <summary>
-/// The close action does nothing, so the menu stays open.
+/// The close action returns the menu to the pool.
 /// </summary>
 public class UIGemsIAPMenu : MonoBehaviour {
 
     public void CloseMenu()
     {
-
+        ObjectPool.Instance.ReturnItemToPool(gameObject);
     }
 }

@@ -4,6 +4,8 @@ using UnityEngine.UI;
 public class UIInfoNotification : MonoBehaviour
 {
     public Text infoText;
+    public Image iconImage;
+    public RawImage iconRawImage;
 
     public void Initialize(string info)
     {
@@ -11,36 +13,42 @@ public class UIInfoNotification : MonoBehaviour
     }
 
     /// <summary>
-    /// The icon name and texture are ignored, and the show and hide helpers are empty, so only the
-    /// text changes.
+    /// The icon form shows the named sprite and the texture form shows the texture, each hiding the
+    /// other.
     /// </summary>
     public void Initialize(string info, string iconName)
     {
         infoText.text = info;
         HideRawImage();
-        ShowImage();
+        ShowImage(iconName);
     }
 
     public void Initialize(string info, Texture tex)
     {
         infoText.text = info;
-        ShowRawImage();
+        ShowRawImage(tex);
         HideImage();
     }
 
     void HideImage()
     {
+        iconImage.enabled = false;
     }
 
-    void ShowImage()
+    void ShowImage(string iconName)
     {
+        iconImage.sprite = SpritesManager.Instance.GetUIIconFor(iconName);
+        iconImage.enabled = true;
     }
 
     void HideRawImage()
     {
+        iconRawImage.enabled = false;
     }
 
-    void ShowRawImage()
+    void ShowRawImage(Texture tex)
     {
+        iconRawImage.texture = tex;
+        iconRawImage.enabled = true;
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Cuberto;
 using Tags;
 
 public class UIItemSuggestMenu : MonoBehaviour {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using RalraTo;
+using VELTEREL.IAP;
 
 /// <summary>
 /// Swaps two objects according to whether the product at prodIDIndex is owned, meaning its balance

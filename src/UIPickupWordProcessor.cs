@@ -86,9 +86,9 @@ public class UIPickupWordProcessor : MonoBehaviour {
 			List<int> sessionPickups = GameManager.Instance.sessionPickupLetterIndices;
 			if(sessionPickups.Count > 0){
 				WordText.text = ProcessWord(sessionPickups[0]);
-				// Progress before the replay counts letters up to, but not including, the first
-				// letter picked this session.
-				float fillPercent = (float)(sessionPickups[0]+1)/(float)currPickupWord.Length;
+				// The replay starts at the letters picked before this session: the fill counts the
+				// same sessionPickups[0] letters that are coloured.
+				float fillPercent = (float)sessionPickups[0]/(float)currPickupWord.Length;
 				RewardFillImage.fillAmount = fillPercent;
 			}else{
 				WordText.text = ProcessWord(pwd.lastPickedLetterIndex+1);

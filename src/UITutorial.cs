@@ -33,12 +33,16 @@ public class UITutorial : MonoBehaviour {
         rawImg.texture = videoPlayer.texture;
 
         videoPlayer.Play();
+        if (onTutorialStatus != null)
+            onTutorialStatus(true);
 
     }
 
 
     public void CloseMenu()
     {
+        if (onTutorialStatus != null)
+            onTutorialStatus(false);
         VELTEREL_WB_Singleton<ObjectPool>.Instance.ReturnItemToPool(this.gameObject);
     }
 

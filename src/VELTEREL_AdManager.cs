@@ -97,7 +97,7 @@ public class VELTEREL_AdManager : VELTEREL_WB_Singleton<VELTEREL_AdManager>,IIni
 
     public bool IsRewardedVideoAvailable()
     {
-        return false;
+        return VELTEREL_ChartBoost.Instance.IsRewardVideoAvailable();
     }
     public bool IsInterstitialAvailable()
     {
@@ -120,11 +120,28 @@ public class VELTEREL_AdManager : VELTEREL_WB_Singleton<VELTEREL_AdManager>,IIni
 
     public void ShowRewardedVideo(System.Action<bool> onCompleteCallback)
     {
-		// onCompleteCallback is never invoked; results arrive only through the VELTEREL_ChartBoost
-		// static events.
+		// onCompleteCallback hears the video's end: true when it completed, false when it was closed
+		// or dismissed without completing or none was available. Each show calls back once.
 		if(VELTEREL_ChartBoost.Instance.IsRewardVideoAvailable())
 		{
+			bool completed = false;
+			System.Action onCompleted = null, onEnded = null;
+			onCompleted = () => completed = true;
+			onEnded = () => {
+				VELTEREL_ChartBoost.rewardedVideoCompleted -= onCompleted;
+				VELTEREL_ChartBoost.rewardedVideoClosed -= onEnded;
+				VELTEREL_ChartBoost.rewardedVideoDismissed -= onEnded;
+				if(onCompleteCallback != null)
+					onCompleteCallback(completed);
+			};
+			VELTEREL_ChartBoost.rewardedVideoCompleted += onCompleted;
+			VELTEREL_ChartBoost.rewardedVideoClosed += onEnded;
+			VELTEREL_ChartBoost.rewardedVideoDismissed += onEnded;
 			VELTEREL_ChartBoost.Instance.ShowRewardedVideo();
+		}
+		else if(onCompleteCallback != null)
+		{
+			onCompleteCallback(false);
 		}
     }
 
@@ -150,7 +167,7 @@ public class VELTEREL_AdManager : VELTEREL_WB_Singleton<VELTEREL_AdManager>,IIni
 
     void CacheRewardedVideo()
     {
-
+        VELTEREL_ChartBoost.Instance.CacheRewardedVideo();
     }
 
     public bool CanShowAd()

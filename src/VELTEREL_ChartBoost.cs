@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using ChartboostSDK;
-using ChartboostSample;
 
 
 /// <summary>

@@ -1,0 +1,7 @@
+public enum BlockColor {
+    Green,
+    Blue,
+    Orange,
+    Red,
+    Purple
+}

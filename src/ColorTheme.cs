@@ -1,0 +1,4 @@
+public enum ColorTheme {
+    Light,
+    Dark
+}

@@ -1,0 +1,5 @@
+public enum HatchSpeedType {
+    Easy,
+    Medium,
+    Hard
+}

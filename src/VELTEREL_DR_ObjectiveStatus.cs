@@ -1,0 +1,5 @@
+public enum VELTEREL_DR_ObjectiveStatus {
+    InProgress,
+    Completed,
+    Claimed
+}

@@ -1,0 +1,45 @@
+// Stand-in for Unity's Animator, TextAsset, RuntimePlatform, ThreadPriority and the inspector attributes
+// (SerializeField, HideInInspector, ContextMenu): plain data, no animation.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly HashSet<string> triggers = new HashSet<string>();
+
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
+        public void SetTrigger(string name) { triggers.Add(name); }
+    }
+
+    public class TextAsset : Object
+    {
+        public TextAsset() : this(string.Empty) { }
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; }
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+        LinuxPlayer = 13, LinuxEditor = 16
+    }
+
+    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class ContextMenu : Attribute
+    {
+        public ContextMenu(string itemName) { menuItem = itemName; }
+        public readonly string menuItem;
+    }
+}
