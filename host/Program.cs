@@ -35,7 +35,7 @@ public static class Program
         return 0;
     }
 
-    static void Boot()
+    public static void Boot()
     {
         SceneManager.SetActive("SplashScreen");
         Camera("Main Camera", "MainCamera");

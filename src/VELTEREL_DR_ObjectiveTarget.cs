@@ -39,7 +39,8 @@ public class VELTEREL_DR_ObjectiveTarget {
     }
 
     /// <summary>
-    /// Completing puts the target on the claim list and tells the objectives indicators.
+    /// Completing puts the target on the claim list; every change tells the objectives indicators
+    /// (a claim puts them out).
     /// </summary>
     public void ChangeStatus(VELTEREL_DR_ObjectiveStatus newStatus)
     {
@@ -47,7 +48,7 @@ public class VELTEREL_DR_ObjectiveTarget {
         if (newStatus == VELTEREL_DR_ObjectiveStatus.Completed)
         {
             VELTEREL_DR_ObjectivesManager.Instance.AddTargetToYetToClaimList(this);
-            VELTEREL_DR_ObjectivesManager.Instance.ObjectiveStatusUpdated();
         }
+        VELTEREL_DR_ObjectivesManager.Instance.ObjectiveStatusUpdated();
     }
 }

@@ -8,11 +8,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly HashSet<string> triggers = new HashSet<string>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
-        public void SetTrigger(string name) { triggers.Add(name); }
     }
 
     public class TextAsset : Object

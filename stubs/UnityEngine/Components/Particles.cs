@@ -43,7 +43,6 @@ namespace UnityEngine
             readonly ParticleSystem ps;
             internal MainModule(ParticleSystem ps) { this.ps = ps; }
 
-            public float duration { get { return ps.duration; } set { ps.duration = value; } }
             public MinMaxGradient startColor { get { return ps.startColor; } set { ps.startColor = value; } }
             public MinMaxCurve startLifetime { get { return ps.startLifetime; } set { ps.startLifetime = value; } }
             public MinMaxCurve startSpeed { get { return ps.startSpeed; } set { ps.startSpeed = value; } }

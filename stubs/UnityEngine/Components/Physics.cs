@@ -32,9 +32,6 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-
         /// <summary>The Rigidbody on this object or the nearest parent.</summary>
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
     }

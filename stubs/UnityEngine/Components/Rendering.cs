@@ -1,6 +1,5 @@
 // Stand-in for Unity's rendering types (Camera, Canvas, CanvasGroup, Screen, RectTransformUtility, renderers,
-// meshes, materials, textures, sprites): plain data, nothing is drawn. The stand-in's screen space is its
-// world space, so a world point is its own screen point.
+// meshes, materials, textures, sprites): plain data, nothing is drawn.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -17,8 +16,6 @@ namespace UnityEngine
 
         /// <summary>Nothing is drawn, so a render leaves targetTexture as it was.</summary>
         public void Render() { }
-
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
     }
 
     public class Canvas : Behaviour
@@ -32,7 +29,6 @@ namespace UnityEngine
         float _alpha = 1f;
         public float alpha { get { return _alpha; } set { _alpha = Mathf.Clamp01(value); } }
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public static class Screen
@@ -49,8 +45,6 @@ namespace UnityEngine
             localPoint = screenPoint - (Vector2)rect.position;
             return true;
         }
-
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return worldPoint; }
     }
 
     public class Renderer : Component
