@@ -7,7 +7,10 @@ using System.Linq;
 // Runs the host as a separate process with a fresh data folder, feeds it commands and keeps what it printed.
 public class HostRun
 {
-    public readonly string Data = Path.Combine(Path.GetTempPath(), "egg-test-" + Guid.NewGuid().ToString("N"));
+    static readonly string Root = Path.Combine(Path.GetTempPath(), "egg-tests-" + Environment.ProcessId);
+    public readonly string Data = Path.Combine(Root, Guid.NewGuid().ToString("N"));
+
+    static HostRun() { AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Root, true); }
     public string Output = "";
 
     public HostRun() { Directory.CreateDirectory(Data); }
