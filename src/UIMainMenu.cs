@@ -35,6 +35,7 @@ public class UIMainMenu : MonoBehaviour, IResetToDefaults {
 
 	public void Initialize () {
 		ProcessUnlockIndicators ();
+		CheckForRemoveAdaBalance();
 		CurrentSessionScore.text = ScoringSystem.Instance.SessionScore.ToString();
 	}
 	

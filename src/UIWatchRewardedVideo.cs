@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Button offering a rewarded video for another grant of the amount; reports once whether the video
-/// was watched to the end.
+/// was watched to the end, or false once when the offer is declined.
 /// </summary>
 public class UIWatchRewardedVideo : MonoBehaviour
 {
@@ -25,5 +25,13 @@ public class UIWatchRewardedVideo : MonoBehaviour
             return;
 
         VELTEREL_AdManager.Instance.ShowRewardedVideo(result => callback(result));
+    }
+
+    public void Decline()
+    {
+        System.Action<bool> callback = onDone;
+        onDone = null;
+        if (callback != null)
+            callback(false);
     }
 }

@@ -43,7 +43,7 @@ public class VELTEREL_DR_ObjectivesManager : VELTEREL_WB_Singleton<VELTEREL_DR_O
     {
         string id="STAT_HIGHSCORE";
         string assroofid="STAT_HIGHSCORE";
-        VELTEREL_DR_ObjectiveType type=VELTEREL_DR_ObjectiveType.Repeated;
+        VELTEREL_DR_ObjectiveType type=VELTEREL_DR_ObjectiveType.OneTime;
         List<VELTEREL_DR_ObjectiveTarget> tars = new List<VELTEREL_DR_ObjectiveTarget>();
         int target1=10;
         // Target ids are built from the threshold, for example "highscore_10"; saved progress is
@@ -85,7 +85,7 @@ public class VELTEREL_DR_ObjectivesManager : VELTEREL_WB_Singleton<VELTEREL_DR_O
 
         id="STAT_PLAY_COUNT";
         assroofid="STAT_PLAY_COUNT";
-        type=VELTEREL_DR_ObjectiveType.Repeated;
+        type=VELTEREL_DR_ObjectiveType.OneTime;
         tars = new List<VELTEREL_DR_ObjectiveTarget>();
         target1=10;
         tars.Add(new VELTEREL_DR_ObjectiveTarget("gamecount_" + target1, target1, 0, string.Format("Play {0} games", target1), VELTEREL_DR_ObjectiveStatus.InProgress,new VELTEREL_DR_ObjectiveReward("Gems",25)));

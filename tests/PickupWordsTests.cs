@@ -41,6 +41,22 @@ public class PickupWordsTests : IDisposable
         Assert.Contains("\"currentWordIndex\": 1", run.SaveFile);
     }
 
+    [Fact]
+    public void DecliningTheVideoClosesToGameOverWithTheGemsOnce()
+    {
+        HostRun run = new HostRun();
+        File.WriteAllText(Path.Combine(run.Data, "gamedata.json"),
+            "{ \"PickupWords\": { \"currentWordIndex\": 1, \"lastCompletedWordIndex\": 1, \"lastPickedLetterIndex\": 4 } }");
+        run.Run(1, "wait 4", "click UIHatchBar.OnPointerDown", "wait 5", "click UIPickupWordProcessor.CollectReward",
+            "wait 3", "click UIWatchRewardedVideo.Decline", "wait 2", "screen");
+
+        Assert.False(run.LastScreen().ContainsKey("UI_PickupWordProcessor"));
+        Assert.True(run.LastScreen().ContainsKey("UI_GameOver"));
+        Assert.DoesNotContain("showing rewarded video", run.Output);
+        JObject prefs = JObject.Parse(File.ReadAllText(Path.Combine(run.Data, "playerprefs.json")));
+        Assert.Equal(50, (int)prefs["VS_Gems"]);
+    }
+
     static UIPickupWordProcessor Open(int word, int completed, int picked)
     {
         GameDataManager.Instance.SetPickUpWordsData(new PickupWordsData { currentWordIndex = word, lastCompletedWordIndex = completed, lastPickedLetterIndex = picked });
