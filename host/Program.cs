@@ -98,7 +98,7 @@ public static class Program
             Console.WriteLine("error: no active " + w[1] + (w.Length > 2 ? " " + w[2] : ""));
             return;
         }
-        method.Invoke(found[index], arguments);
+        method.Invoke(found[index], BindingFlags.DoNotWrapExceptions, null, arguments, null);
     }
 
     static void Screen()

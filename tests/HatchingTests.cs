@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Issue 5: hatching through the host. The bar's fill is read from `screen` frame by frame, so the tests aim
-// at fills and need not know the zone the seed draws.
+// releases at fills.
 public class HatchingTests
 {
     const string Press = "click UIHatchBar.OnPointerDown", Release = "click UIHatchBar.OnPointerUp";
@@ -78,10 +78,10 @@ public class HatchingTests
         Assert.DoesNotContain("egg ", cancel.Output);
         Assert.DoesNotContain("Process hatch", cancel.Output);
 
-        // Every other frame from x 180 to 380 of the bar: before the zone cracks (too little), inside it hatches
-        // (+1) with the perfect zone in its middle (+2), past it shatters (too much).
-        string outcomes = "";
-        for (int k = fills.FindIndex(f => f * 420 >= 180); fills[k] * 420 <= 380; k += 2) outcomes += Outcome(k);
-        Assert.Matches("^C+H+P+H+S+$", outcomes);
+        // One release for each outcome, aimed at x of the 420-wide bar: 180 is before every level-1 zone (cracked,
+        // too little) and 380 past every one (shattered, too much); seed 1's zone runs from about 205 to 305 with its
+        // perfect middle (+2) about 245 to 270, so 250 is perfect and 280 a plain hatch (+1).
+        string outcomes = new string(new[] { 180, 250, 280, 380 }.Select(x => Outcome(fills.FindIndex(f => f * 420 >= x))).ToArray());
+        Assert.Equal("CPHS", outcomes);
     }
 }

@@ -67,8 +67,14 @@ public class SettingsTests
         Assert.Equal(1, PlayerPrefs.GetInt("InvertY"));
         Assert.False(settings.gameObject.activeSelf);
 
+        // Controls moved while closed: reopening shows what was saved.
+        settings.musicControl.value = 0;
+        settings.SensitivitySlider.value = 1;
+        settings.invertYToggle.isOn = false;
+        settings.muteToggle.isOn = true;
         settings = ObjectPool.Instance.GetItemFromPool(GameTags.UI, "UI_Settings").GetComponent<UISettings>();
         Assert.Equal(-20f, settings.musicControl.value);
+        Assert.Equal(1.5f, settings.SensitivitySlider.value);
         Assert.True(settings.invertYToggle.isOn && !settings.muteToggle.isOn);
         settings.invertYToggle.isOn = false;
         settings.SensitivitySlider.value = 1;

@@ -73,14 +73,12 @@ public class ShopTests
         Assert.True(data.IsItemUnlocked("Character_3"));
         Assert.True(words.UnlockedObj.activeSelf && !words.WordsCostObj.activeSelf);
 
-        int best = GameStatistics.Instance.GetStatValue("STAT_HIGHSCORE");
+        // A best one short of Character_4's score, whatever other tests logged before.
+        PlayerPrefs.SetInt("STAT_HIGHSCORE", 49);
         UIInGameItem score = Card("Character_4");
-        if (best < 50)
-        {
-            Assert.False(score.UnlockedObj.activeSelf);
-            GameStatistics.Instance.LogIncreasingStat("STAT_HIGHSCORE", 50 - best);
-            score.Init(data.GetCharacterData("Character_4"));
-        }
+        Assert.False(data.IsItemUnlocked("Character_4") || score.UnlockedObj.activeSelf);
+        GameStatistics.Instance.LogIncreasingStat("STAT_HIGHSCORE", 1);
+        score.Init(data.GetCharacterData("Character_4"));
         Assert.True(data.IsItemUnlocked("Character_4") && score.UnlockedObj.activeSelf);
         ObjectPool.Instance.ReturnItemToPool(words.gameObject);
         ObjectPool.Instance.ReturnItemToPool(score.gameObject);

@@ -10,7 +10,6 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
     }
 
     public class TextAsset : Object
@@ -37,7 +36,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        public ContextMenu(string itemName) { menuItem = itemName; }
-        public readonly string menuItem;
+        public ContextMenu(string itemName) { }
     }
 }

@@ -55,7 +55,6 @@ namespace UnityEngine
             EngineHost.StartRoutine(c);
             return c;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { EngineHost.StopRoutines(this); }
         public static void print(object message) { Debug.Log(message); }
     }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop: the host drives frames through EngineHost. It runs the life cycle
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines, deferred Destroy and
-// scene loads, and finds messages by name on MonoBehaviours as Unity does. Not part of Unity's API.
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines and scene
+// loads, and finds messages by name on MonoBehaviours as Unity does. Not part of Unity's API.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,7 +20,6 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
-        static readonly List<Object> destroyQueue = new List<Object>();
         static readonly HashSet<KeyCode> pendingKeysUp = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         internal static string pendingScene;
@@ -52,8 +51,6 @@ namespace UnityEngine
             pastEndOfFrame = true;
             ResumeRoutines(true);
             if (pendingScene != null) LoadPendingScene();
-            foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
-            destroyQueue.Clear();
             keysUp.Clear();
             inFrame = false;
         }
@@ -148,11 +145,6 @@ namespace UnityEngine
                     Send(b, "Start");
                 }
             }
-        }
-
-        internal static void QueueDestroy(Object o)
-        {
-            if (o != null && !destroyQueue.Contains(o)) destroyQueue.Add(o);
         }
 
         internal static void DestroyNow(Object o)
@@ -297,7 +289,6 @@ namespace UnityEngine
         internal static double timeAsDouble, unscaledAsDouble;
         public static float time { get { return (float)timeAsDouble; } }
         public static float unscaledTime { get { return (float)unscaledAsDouble; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledAsDouble; } }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
@@ -317,10 +308,9 @@ namespace UnityEngine
         public static void Log(object message) { EngineHost.LogSink("log: " + message); }
         public static void LogWarning(object message) { EngineHost.LogSink("log: warning: " + message); }
         public static void LogError(object message) { EngineHost.LogSink("error: " + message); }
-        public static void LogException(Exception e) { EngineHost.LogException(e); }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Backspace, Mouse0 }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {

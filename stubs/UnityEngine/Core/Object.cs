@@ -24,9 +24,6 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name; }
 
-        public static void Destroy(Object obj, float t = 0) { EngineHost.QueueDestroy(obj); }
-        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -51,8 +48,6 @@ namespace UnityEngine
             return EngineHost.AllObjects().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components).OfType<T>().ToArray();
         }
-
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
     }
 
     public sealed class GameObject : Object
@@ -64,16 +59,11 @@ namespace UnityEngine
         readonly RectTransform _transform;
 
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool live)
         {
             this.name = name;
@@ -140,17 +130,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return default(T);
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineHost.AllObjects().Where(g => g.activeInHierarchy && g.CompareTag(tag)).ToArray();
-        }
-        public static GameObject Find(string name)
-        {
-            return EngineHost.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
     }
 }

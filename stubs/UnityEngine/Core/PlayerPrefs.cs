@@ -26,11 +26,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) ? System.Convert.ToInt32(v) : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0) { return Values.TryGetValue(key, out object v) ? System.Convert.ToSingle(v) : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) ? System.Convert.ToString(v) : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value; }
         public static void SetFloat(string key, float value) { Values[key] = value; }
-        public static void SetString(string key, string value) { Values[key] = value; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
 
         public static void Save()

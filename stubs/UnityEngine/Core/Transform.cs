@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform _parent;
@@ -36,16 +34,8 @@ namespace UnityEngine
                 localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
             }
         }
-        public Vector3 eulerAngles
-        {
-            get { return _parent == null ? localEulerAngles : _parent.eulerAngles + localEulerAngles; }
-            set { localEulerAngles = _parent == null ? value : value - _parent.eulerAngles; }
-        }
-        public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
-        public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
 
         public void Rotate(float x, float y, float z) { localEulerAngles += new Vector3(x, y, z); }
-        public void Rotate(Vector3 euler) { localEulerAngles += euler; }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -66,8 +56,6 @@ namespace UnityEngine
         }
 
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { if (_parent != null) SetSiblingIndex(_parent.children.Count - 1); }
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;
@@ -95,6 +83,5 @@ namespace UnityEngine
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Vector2, Vector3, Quaternion and Rect: plain value types with Unity's arithmetic.
+// Stand-in for Unity's Vector2, Vector3 and Rect: plain value types with Unity's arithmetic.
 using System;
 
 namespace UnityEngine
@@ -52,62 +52,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-    }
-
-    /// <summary>A rotation; Euler angles apply z, then x, then y, as Unity's.</summary>
-    public struct Quaternion
-    {
-        public float x, y, z, w;
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            double h = Math.PI / 360.0;
-            Quaternion qx = new Quaternion((float)Math.Sin(x * h), 0f, 0f, (float)Math.Cos(x * h));
-            Quaternion qy = new Quaternion(0f, (float)Math.Sin(y * h), 0f, (float)Math.Cos(y * h));
-            Quaternion qz = new Quaternion(0f, 0f, (float)Math.Sin(z * h), (float)Math.Cos(z * h));
-            return qy * qx * qz;
-        }
-        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-
-        /// <summary>Degrees in 0..360 on each axis.</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double sinX = Math.Max(-1.0, Math.Min(1.0, 2.0 * (w * x - y * z)));
-                double ex = Math.Asin(sinX), ey, ez;
-                if (Math.Abs(sinX) > 0.99999)
-                {
-                    // Gimbal lock: z folds into y.
-                    ey = Math.Atan2(-2.0 * (x * z - w * y), 1.0 - 2.0 * (y * y + z * z));
-                    ez = 0.0;
-                }
-                else
-                {
-                    ey = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
-                    ez = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
-                }
-                return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
-            }
-        }
-        static float Degrees(double rad)
-        {
-            double d = rad * 180.0 / Math.PI % 360.0;
-            if (d < 0) d += 360.0;
-            return d >= 359.9999 ? 0f : (float)d;
-        }
-
-        public static Quaternion operator *(Quaternion a, Quaternion b)
-        {
-            return new Quaternion(
-                a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-                a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
-                a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
-                a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-        }
     }
 
     public struct Rect
