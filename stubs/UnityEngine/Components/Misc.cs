@@ -1,15 +1,12 @@
 // Stand-in for Unity's Animator, TextAsset, RuntimePlatform, ThreadPriority and the inspector attributes
 // (SerializeField, HideInInspector, ContextMenu): plain data, no animation.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
-        public void SetBool(string name, bool value) { bools[name] = value; }
+        public void SetBool(string name, bool value) { }  // nothing reads an animator's parameters here
     }
 
     public class TextAsset : Object
