@@ -642,14 +642,14 @@ public class GameManager : VELTEREL_WB_Singleton<GameManager>, IInitCallBack {
         VELTEREL_WB_Singleton<GameDataManager>.Instance.SetPickUpWordsData(pwdata);
 
         //Add GUI feedback
-        pickupWordStatusUI = VELTEREL_WB_Singleton<ObjectPool>.Instance.GetItemFromPool(Tags.GameTags.UI, "UI_PickupWordStatusDuringGame");
+        GameObject statusUI = pickupWordStatusUI = VELTEREL_WB_Singleton<ObjectPool>.Instance.GetItemFromPool(Tags.GameTags.UI, "UI_PickupWordStatusDuringGame");
 
         // The status UI hides after 1.25 seconds of real time. Ignoring the timescale lets it go
         // away even while the continue offer has the game frozen.
         LeanTween.value(gameObject, 0, 1, 1.25f).setOnComplete(()=> {
             
-            VELTEREL_WB_Singleton<ObjectPool>.Instance.ReturnItemToPool(pickupWordStatusUI);
-            pickupWordStatusUI = null;
+            VELTEREL_WB_Singleton<ObjectPool>.Instance.ReturnItemToPool(statusUI);
+            if (pickupWordStatusUI == statusUI) pickupWordStatusUI = null;
 
         }).setIgnoreTimeScale(true);
     }

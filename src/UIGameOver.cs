@@ -139,8 +139,9 @@ public class UIGameOver : MonoBehaviour
     {
         ShareObject.SetActive(true);
         
-        // A new render texture is made on every call and kept by the preview image; each show
-        // allocates one screen-sized texture.
+        // A new render texture is made on every call and kept by the preview image; the one from
+        // the last show is destroyed first, so only one screen-sized texture is held.
+        if (SSImg.texture != null) Destroy(SSImg.texture);
         RenderTexture renderTexture = new RenderTexture(Screen.width, Screen.height, 24);
 
         // Each camera draws into the same texture in the order of Camera.allCameras, so later
@@ -215,6 +216,7 @@ public class UIGameOver : MonoBehaviour
         // last touch.
         NPBinding.UI.SetPopoverPointAtLastTouchPosition();
         NPBinding.Sharing.ShowView(builder, (eShareResult res) => {
+            Destroy(ss);
         });
     }
 }

@@ -133,7 +133,9 @@ public class UIMainGame : MonoBehaviour, IResetToDefaults
 			cam.targetTexture = null;
 		}
 
-		// The texture is handed to GameManager and kept after this coroutine ends.
+		// The texture is handed to GameManager and kept after this coroutine ends; the one it
+		// replaces is destroyed.
+		if (GameManager.Instance.screenshotRT != null) Destroy(GameManager.Instance.screenshotRT);
 		GameManager.Instance.screenshotRT = rt;
 		CG.alpha = 1;
 		yield return null;

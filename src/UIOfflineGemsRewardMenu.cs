@@ -24,7 +24,7 @@ public class UIOfflineGemsRewardMenu : MonoBehaviour {
 		// Optional callback. When it is null, collecting only closes the popup.
 		onCollect = callbackOnCollect;
 
-		AfterCollectAmtDisplayText.text = Mathf.Sign(gemsEarned) == -1 ? "-":"+" + gemsEarned;
+		AfterCollectAmtDisplayText.text = (Mathf.Sign(gemsEarned) == -1 ? "-":"+") + Mathf.Abs(gemsEarned);
 		GemsEarnedText.text = gemsEarned.ToString();
 		rewardAmt = gemsEarned;
 	}

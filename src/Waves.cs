@@ -25,11 +25,10 @@ public class Waves : MonoBehaviour
         vertices = mesh.vertices;
         newvertices = new Vector3[vertices.Length];
 
-        // Negative values are clamped to zero; zero still divides below and gives infinite or NaN
-        // coordinates.
+        // Zero or negative values fall back to the default 1, since resolution divides below.
         if (resolution <= 0)
         {
-            resolution = 0;
+            resolution = 1f;
         }
 
         for (int i = 0; i < vertices.Length; i++)

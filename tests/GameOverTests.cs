@@ -1,10 +1,28 @@
 using System.IO;
+using Tags;
+using UnityEngine;
 using Xunit;
 
 // Game over and the interstitial after it, played through the host (seed 1: a release at 1.25 s is a
 // perfect hatch worth 2; holding on fills the bar and fails, and EndGame follows a second later).
+[Collection("game")]
 public class GameOverTests
 {
+    public GameOverTests(InProcessGame game) { }
+
+    [Fact]
+    public void EachShowDestroysTheLastPreviewTexture()
+    {
+        GameObject panel = ObjectPool.Instance.GetItemFromPool(GameTags.UI, "UI_GameOver");
+        UIGameOver over = panel.GetComponent<UIGameOver>();
+        over.Initialize(0);
+        Texture first = over.SSImg.texture;
+        over.Initialize(0);
+        Assert.True(first == null);
+        Assert.False(over.SSImg.texture == null);
+        ObjectPool.Instance.ReturnItemToPool(panel);
+    }
+
     [Fact]
     public void ScoredRunEndsInNewRecordAndEscapeRestarts()
     {

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using ChartboostSDK;
 using Newtonsoft.Json.Linq;
 using Tags;
@@ -95,6 +97,19 @@ public class PickupWordsTests : IDisposable
         Assert.Equal(shows + 1, game.Log.FindAll(l => l.Contains("showing rewarded video")).Count);
         Assert.False(proc.gameObject.activeSelf);
         Assert.Equal(before + 30, GameManager.Instance.GetGemsBalance());
+    }
+
+    [Fact]
+    public void TwoLettersPickedCloseTogetherEachHideTheirStatus()
+    {
+        GameDataManager.Instance.SetPickUpWordsData(new PickupWordsData { currentWordIndex = 1, lastCompletedWordIndex = 0, lastPickedLetterIndex = -1 });
+        Action<char> picked = (Action<char>)typeof(AlphabetPickup).GetField("onAlphabetPickup", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        picked('B');
+        EngineHost.RunSeconds(0.5f);
+        picked('O');
+        Assert.Equal(2, EngineHost.AllObjects().Count(g => g.name == "UI_PickupWordStatusDuringGame" && g.activeSelf));
+        EngineHost.RunSeconds(1.5f);
+        Assert.DoesNotContain(EngineHost.AllObjects(), g => g.name == "UI_PickupWordStatusDuringGame" && g.activeSelf);
     }
 
     [Fact]

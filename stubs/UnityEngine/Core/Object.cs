@@ -43,6 +43,9 @@ namespace UnityEngine
             return copy.GetComponent(original.GetType()) as T;
         }
 
+        /// <summary>Destroys at once (Unity waits for the end of the frame); a texture is only marked destroyed.</summary>
+        public static void Destroy(Object obj) { EngineHost.DestroyNow(obj); }
+
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return EngineHost.AllObjects().Where(g => g.activeInHierarchy)
