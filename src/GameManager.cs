@@ -677,7 +677,7 @@ public class GameManager : VELTEREL_WB_Singleton<GameManager>, IInitCallBack {
     {
         GameUpgradesData upgradeData = VELTEREL_WB_Singleton<GameDataManager>.Instance.GetGameUpgradesData();
         // The cost doubles with each level: 200 at level 0, 400 at level 1, 1600 at level 3.
-        int hourlyGemCost = (int)Mathf.Pow(2.0f, (float)upgradeData.GemsPerHourLevel) * OfflineGemsBaseCost;
+        int hourlyGemCost = (int)Mathf.Pow(2.0f, upgradeData.GemsPerHourLevel) * OfflineGemsBaseCost;
         return hourlyGemCost;
     }
 
@@ -920,7 +920,7 @@ public class GameManager : VELTEREL_WB_Singleton<GameManager>, IInitCallBack {
     {
         // The result is the fraction of this level's eggs that have hatched. With 2 of 5 hatched
         // it is 0.4, and it reaches 1 on the last egg.
-        float progress = (float)totalEggsHatchedForCurrentLevel / (float)GetTotalEggsForCurrentLevel();
+        float progress = (float)totalEggsHatchedForCurrentLevel / GetTotalEggsForCurrentLevel();
 
         if (onPlayerLevelProgress != null)
         {

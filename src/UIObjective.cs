@@ -28,7 +28,7 @@ public class UIObjective : MonoBehaviour {
 		ObjectiveText.text = currTarget.displayStr;
 		ProgressCountText.text = string.Format("{0}/{1}",currTarget.curr,currTarget.target);
 		// For example, 3 of 4 fills the bar to 0.75.
-		ProgressBarImg.fillAmount = (float)currTarget.curr/(float)currTarget.target;
+		ProgressBarImg.fillAmount = (float)currTarget.curr/currTarget.target;
 
 		VELTEREL_DR_ObjectiveReward or = currTarget.reward;
 		RewardAmtText.text = or.count.ToString();

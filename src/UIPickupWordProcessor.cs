@@ -49,7 +49,7 @@ public class UIPickupWordProcessor : MonoBehaviour {
 
 		currPickupWord = GameManager.Instance.GetCurrentPickupWord();
 		// The reward is 10 gems per letter, so a 5-letter word gives 50.
-		RewardAmtText.text = (currPickupWord.Length*10).ToString();
+		RewardAmtText.text = (currPickupWord.Length*GameManager.PickupLetterValue).ToString();
 
 		WordText.text = currPickupWord;
 		StartCoroutine(ProcessWord());
@@ -67,7 +67,7 @@ public class UIPickupWordProcessor : MonoBehaviour {
 			for(int i=1;i<=currPickupWord.Length;i++){
 				WordText.text = ProcessWord(i);
 				// For example, the third of 5 letters fills the bar to 0.6.
-				float fillPercent = (float)i/(float)currPickupWord.Length;
+				float fillPercent = (float)i/currPickupWord.Length;
 				RewardFillImage.fillAmount = fillPercent;
 				AudioManager.Instance.PlayAudioClip("Thud");
 				yield return new WaitForSeconds(0.25f);
@@ -88,17 +88,17 @@ public class UIPickupWordProcessor : MonoBehaviour {
 				WordText.text = ProcessWord(sessionPickups[0]);
 				// The replay starts at the letters picked before this session: the fill counts the
 				// same sessionPickups[0] letters that are coloured.
-				float fillPercent = (float)sessionPickups[0]/(float)currPickupWord.Length;
+				float fillPercent = (float)sessionPickups[0]/currPickupWord.Length;
 				RewardFillImage.fillAmount = fillPercent;
 			}else{
 				WordText.text = ProcessWord(pwd.lastPickedLetterIndex+1);
-				float fillPercent = (float)(pwd.lastPickedLetterIndex+1)/(float)currPickupWord.Length;
+				float fillPercent = (float)(pwd.lastPickedLetterIndex+1)/currPickupWord.Length;
 				RewardFillImage.fillAmount = fillPercent;
 			}
 			yield return new WaitForSeconds(1f);
 			for(int i=0;i<sessionPickups.Count;i++){
 				WordText.text = ProcessWord(sessionPickups[i]+1);
-				float fillPercent = (float)(sessionPickups[i]+1)/(float)currPickupWord.Length;
+				float fillPercent = (float)(sessionPickups[i]+1)/currPickupWord.Length;
 				RewardFillImage.fillAmount = fillPercent;
 				AudioManager.Instance.PlayAudioClip("Thud");
 				yield return new WaitForSeconds(0.25f);
@@ -141,7 +141,7 @@ public class UIPickupWordProcessor : MonoBehaviour {
 			GameStatistics.Instance.LogIncreasingStat("STAT_WORDS_COLLECTED",1);
 			GameDataManager.Instance.SetPickUpWordsData(pwd);
 
-			int GemsRewardAmt = currPickupWord.Length*10;
+			int GemsRewardAmt = currPickupWord.Length*GameManager.PickupLetterValue;
 
             GemsFragmentsScript.gameObject.SetActive(true);
             // The ad offer is only shown after the gem fragments animation finishes.

@@ -23,10 +23,10 @@ public class UIPickupWordProcessorBasic : MonoBehaviour {
 		WordText.text = GetFormattedText(pwd.lastPickedLetterIndex+1);
 		// The reward text and the fill image are optional; either can be left unassigned.
 		if(RewardAmtText != null){
-			RewardAmtText.text = (currPickupWord.Length*10).ToString();
+			RewardAmtText.text = (currPickupWord.Length*GameManager.PickupLetterValue).ToString();
 		}
 		if(RewardFillImage != null){
-			RewardFillImage.fillAmount = (float)(pwd.lastPickedLetterIndex+1)/(float)currPickupWord.Length;
+			RewardFillImage.fillAmount = (float)(pwd.lastPickedLetterIndex+1)/currPickupWord.Length;
 		}
 	}
 

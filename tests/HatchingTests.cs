@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 5: hatching through the host. The bar's fill is read from `screen` frame by frame, so the tests aim
+// Hatching through the host. The bar's fill is read from `screen` frame by frame, so the tests aim
 // releases at fills.
 public class HatchingTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 4: the host boots the splash screen and its singletons, then the main level opens its views;
+// The host boots the splash screen and its singletons, then the main level opens its views;
 // the main menu offers remove-ads only to a player who does not own it.
 public class StartTests
 {
